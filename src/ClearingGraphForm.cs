@@ -117,7 +117,7 @@ namespace ClearingGraphAutomaton
 
                     // The bits are locked as 24bpp whatever the file format, so each pixel is
                     // exactly 3 bytes. Without that, the 3 * j indexing below would not hold.
-                    BitmapData imageData = image.LockBits(new Rectangle(new Point(0, 0), image.Size), ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);
+                    BitmapData imageData = image.LockBits(new Rectangle(new Point(0, 0), image.Size), ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
                     IntPtr imageDataPointer = imageData.Scan0;
 
                     int stride = imageData.Stride;
