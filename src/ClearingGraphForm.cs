@@ -113,7 +113,13 @@ namespace ClearingGraphAutomaton
 
                 try
                 {
-                    image = new Bitmap(dialog.FileName);
+                    // A copy of the file's bitmap is 32-bit colour, so it locks for writing as
+                    // 24-bit even when the file holds a palette picture, and the file is not
+                    // held open.
+                    using (Bitmap fileImage = new Bitmap(dialog.FileName))
+                    {
+                        image = new Bitmap(fileImage);
+                    }
 
                     // The bits are locked as 24bpp whatever the file format, so each pixel is
                     // exactly 3 bytes. Without that, the 3 * j indexing below would not hold.

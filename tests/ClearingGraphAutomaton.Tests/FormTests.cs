@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using ClearingGraphAutomaton.Base;
@@ -97,6 +100,83 @@ namespace ClearingGraphAutomaton.Tests
             Assert.Equal(8, graph.Columns);
             Assert.Equal(8, graph[1, 1].Edges.Count);
             Assert.Equal(-1, graph[5, 7].Color);
+        }
+
+        [Fact]
+        public void ImageLoadFadesAPalettePictureAndShowsAnErrorForAFileWithNone()
+        {
+            // A GIF is read back as a palette bitmap, which can't be locked for writing as is.
+            string path = Path.Combine(Path.GetTempPath(), "ClearingGraphAutomaton.Tests.gif");
+            using (Bitmap picture = new Bitmap(100, 100))
+            using (Graphics graphics = Graphics.FromImage(picture))
+            {
+                graphics.Clear(Color.White);
+                graphics.FillRectangle(Brushes.Black, 10, 10, 30, 30);
+                picture.Save(path, ImageFormat.Gif);
+            }
+            this.Item<ToolStripComboBox>("toolStripGraph", "toolStripComboBoxGraph").SelectedIndex = 1;
+            this.Item<ToolStripComboBox>("toolStripGraph", "toolStripComboBoxNodes").SelectedIndex = 1;
+
+            // The open dialog is answered as a user would: the file's path in the box that has
+            // the focus, then the Open button. An error box that follows is closed, so that a
+            // failed load fails the test rather than hanging it.
+            string closed = null;
+            Timer answer = new Timer { Interval = 500 };
+            answer.Tick += (sender, e) =>
+            {
+                Form top = Application.OpenForms[Application.OpenForms.Count - 1];
+                Stack<Control> controls = new Stack<Control>();
+                controls.Push(top);
+                Button open = null;
+                while (controls.Count > 0)
+                {
+                    Control control = controls.Pop();
+                    if (control.Focused)
+                    {
+                        control.Text = path;
+                    }
+                    if (control is Button && control.Text == "Open")
+                    {
+                        open = (Button)control;
+                    }
+                    foreach (Control child in control.Controls)
+                    {
+                        controls.Push(child);
+                    }
+                }
+                if (open != null)
+                {
+                    open.PerformClick();
+                }
+                else if (top != this.form)
+                {
+                    closed = top.Text;
+                    top.Close();
+                }
+            };
+            ToolStripMenuItem load = (ToolStripMenuItem)this.Field("loadToolStripMenuItem");
+            answer.Start();
+            load.PerformClick();
+            File.Delete(path);
+
+            Bitmap image = (Bitmap)this.Field("image");
+            Assert.NotNull(image);
+            Assert.Equal(Color.FromArgb(192, 192, 192), image.GetPixel(20, 20));
+            Assert.Equal(0, ((int[,])this.Field("imageColors"))[20, 20]);
+            Assert.Equal(1, ((Graph)this.Field("graph"))[2, 2].Color);
+            Assert.Equal(0, ((Graph)this.Field("graph"))[6, 6].Color);
+            Assert.Null(closed);
+
+            // A file that holds no picture shows the error box and leaves no picture.
+            path = Path.Combine(Path.GetTempPath(), "ClearingGraphAutomaton.Tests.png");
+            File.WriteAllText(path, "not a picture");
+            load.PerformClick();
+            answer.Dispose();
+            File.Delete(path);
+
+            Assert.Equal("Error", closed);
+            Assert.Null(this.Field("image"));
+            Assert.Equal(0, ((Graph)this.Field("graph"))[2, 2].Color);
         }
 
         [Fact]
