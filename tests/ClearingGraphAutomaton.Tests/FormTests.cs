@@ -157,6 +157,7 @@ namespace ClearingGraphAutomaton.Tests
             ToolStripMenuItem load = (ToolStripMenuItem)this.Field("loadToolStripMenuItem");
             answer.Start();
             load.PerformClick();
+            answer.Stop();
             File.Delete(path);
 
             Bitmap image = (Bitmap)this.Field("image");
@@ -170,6 +171,7 @@ namespace ClearingGraphAutomaton.Tests
             // A file that holds no picture shows the error box and leaves no picture.
             path = Path.Combine(Path.GetTempPath(), "ClearingGraphAutomaton.Tests.png");
             File.WriteAllText(path, "not a picture");
+            answer.Start();
             load.PerformClick();
             answer.Dispose();
             File.Delete(path);
