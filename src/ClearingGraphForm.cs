@@ -164,9 +164,13 @@ namespace ClearingGraphAutomaton
                 }
                 catch (Exception exception)
                 {
-                    // After a failure partway through, image is dropped and the rest of the form
-                    // treats it as having no image. imageColors may still hold a value from
-                    // before.
+                    // After a failure partway through, image is disposed and dropped, and the rest
+                    // of the form treats it as having no image. imageColors may still hold a value
+                    // from before.
+                    if (image != null)
+                    {
+                        image.Dispose();
+                    }
                     image = null;
 
                     MessageBox.Show(exception.Message, "Error");

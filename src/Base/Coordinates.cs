@@ -319,12 +319,13 @@ namespace ClearingGraphAutomaton.Base
                 minRow = (int)((selectionArea.Y - coordinateBorder.Y + height / 2) / height);
             if (selectionArea.X >= coordinateBorder.X + width / 2)
                 minCol = (int)((selectionArea.X - coordinateBorder.X + width / 2) / width);
-            // With a bottom edge at 24, maxRow = (24 - 5) / 10 truncated = 1, so row 2 (centre 25)
-            // is excluded.
+            // With a bottom edge at 24, maxRow = floor((24 - 5) / 10) = 1, so row 2 (centre 25) is
+            // excluded. Flooring rather than truncating makes a bottom edge at 3 give -1, not 0,
+            // so row 0 (centre 5) is excluded too.
             if (selectionArea.Y + selectionArea.Height <= coordinateBorder.Y + coordinateBorder.Height - height / 2)
-                maxRow = (int)((selectionArea.Y + selectionArea.Height - coordinateBorder.Y - height / 2) / height);
+                maxRow = (int)Math.Floor((selectionArea.Y + selectionArea.Height - coordinateBorder.Y - height / 2) / height);
             if (selectionArea.X + selectionArea.Width <= coordinateBorder.X + coordinateBorder.Width - width / 2)
-                maxCol = (int)((selectionArea.X + selectionArea.Width - coordinateBorder.X - width / 2) / width);
+                maxCol = (int)Math.Floor((selectionArea.X + selectionArea.Width - coordinateBorder.X - width / 2) / width);
             // A box too small to contain any cell centre leaves min greater than max, and yields
             // null instead of an empty selection.
             if (minRow <= maxRow && minCol <= maxCol)
