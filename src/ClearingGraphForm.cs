@@ -164,14 +164,9 @@ namespace ClearingGraphAutomaton
                 }
                 catch (Exception exception)
                 {
-                    // After a failure partway through, image is disposed and dropped, and the rest
-                    // of the form treats it as having no image. imageColors may still hold a value
-                    // from before.
-                    if (image != null)
-                    {
-                        image.Dispose();
-                    }
-                    image = null;
+                    // After a failure partway through, the half-loaded image is disposed and
+                    // dropped, and the rest of the form treats it as having no image.
+                    ClearImage();
 
                     MessageBox.Show(exception.Message, "Error");
                 }
