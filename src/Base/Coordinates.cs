@@ -130,10 +130,9 @@ namespace ClearingGraphAutomaton.Base
                             case 0: colorBrush = Brushes.White; break;
                             case 1: colorBrush = Brushes.Black; break;
                         }
-                        // Compared as references so that any equality operator defined on Node is
-                        // bypassed. The node under the cursor is drawn as a square, and all others
-                        // as circles.
-                        if ((object)graph[row, col] == (object)cursor)
+                        // The node under the cursor is drawn as a square, and all others as
+                        // circles.
+                        if (graph[row, col] == cursor)
                         {
                             // The translucent selection brush is layered over the colour fill, so
                             // both remain visible.
@@ -330,8 +329,7 @@ namespace ClearingGraphAutomaton.Base
             // null instead of an empty selection.
             if (minRow <= maxRow && minCol <= maxCol)
             {
-                var selection = new Graph.Selection(graph, minRow, minCol, maxRow, maxCol, maxDepth, maxDistance);
-                return selection;
+                return new Graph.Selection(graph, minRow, minCol, maxRow, maxCol, maxDepth, maxDistance);
             }
             return null;
         }
