@@ -63,8 +63,7 @@ namespace ClearingGraphAutomaton
             // Example: a counter of 45 out of 90 gives 1 + 4 * 45 / 90 = 3.0.
             this.zoom = 1.0f + (maxZoom - 1.0f) * zoomCounter / maxZoomCounter;
 
-            Size clientSize = drawingPanel.ClientSize;
-            int width = (int)(clientSize.Width * this.zoom);
+            int width = (int)(drawingPanel.ClientSize.Width * this.zoom);
             int height = (int)(drawingPanel.ClientSize.Height * this.zoom);
 
             drawingPanel.AutoScrollMinSize = new Size(width, height);
@@ -236,9 +235,8 @@ namespace ClearingGraphAutomaton
         /// </summary>
         private void BuildGraph()
         {
-            int index = toolStripComboBoxGraph.SelectedIndex;
             // The cases follow the item order of toolStripComboBoxGraph: None, Normal, Diagonal.
-            switch (index)
+            switch (toolStripComboBoxGraph.SelectedIndex)
             {
                 case 0:
                     {
