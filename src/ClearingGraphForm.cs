@@ -200,7 +200,7 @@ namespace ClearingGraphAutomaton
         /// </summary>
         private int GetThresholdColor(RectangleF clipRect, float threshold)
         {
-            int currentThreshold = 0;
+            int darkSamples = 0;
             if (image != null && clipRect.Width > 0 && clipRect.Height > 0)
             {
                 int total = 10;
@@ -216,7 +216,7 @@ namespace ClearingGraphAutomaton
                         {
                             if (imageColors[row, col] < 128)
                             {
-                                currentThreshold++;
+                                darkSamples++;
                             }
                         }
                     }
@@ -225,7 +225,7 @@ namespace ClearingGraphAutomaton
 
             // With threshold 0.5, at least 51 of the 100 samples must be dark. With 0.1, 11 are
             // needed.
-            return currentThreshold > threshold * 100 ? 1 : 0;
+            return darkSamples > threshold * 100 ? 1 : 0;
         }
 
         /// <summary>
@@ -703,7 +703,7 @@ namespace ClearingGraphAutomaton
             BuildSelection();
         }
 
-        private void toolStripComboBoxSelection_SelectedIndexChanged(object sender, EventArgs e)
+        private void toolStripComboBoxSelectionContext_SelectedIndexChanged(object sender, EventArgs e)
         {
             BuildSelection();
         }
@@ -1358,7 +1358,7 @@ namespace ClearingGraphAutomaton
             "Depth Walk"});
             this.toolStripComboBoxSelectionContext.Name = "toolStripComboBoxSelectionContext";
             this.toolStripComboBoxSelectionContext.Size = new Size(121, 26);
-            this.toolStripComboBoxSelectionContext.SelectedIndexChanged += new EventHandler(this.toolStripComboBoxSelection_SelectedIndexChanged);
+            this.toolStripComboBoxSelectionContext.SelectedIndexChanged += new EventHandler(this.toolStripComboBoxSelectionContext_SelectedIndexChanged);
             // 
             // toolStrip1
             // 
