@@ -617,7 +617,7 @@ namespace ClearingGraphAutomaton
             {
                 // A standard wheel notch has a delta of 120, so one notch moves the counter by the
                 // system scroll-line count. For example, 3 lines gives steps of 3 out of 90.
-                int increment = e.Delta * SystemInformation.MouseWheelScrollLines / 120;
+                int increment = e.Delta * SystemInformation.MouseWheelScrollLines / SystemInformation.MouseWheelScrollDelta;
                 this.zoomCounter += increment;
 
                 // The counter is clamped to 0..maxZoomCounter, which keeps the zoom within
